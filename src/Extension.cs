@@ -88,8 +88,6 @@ namespace NGNntpExtension
 					newsgroups = "",
 					feedName = "";
 
-			// Scheme check is case-insensitive, but the regex below matches lowercase schemes
-			// only.
 			if (postInfo.PostLink.ToLower().StartsWith("nntp://") || postInfo.PostLink.ToLower().StartsWith("news://"))
 			{
 				//for nntp posts, we need to do a couple things.
@@ -98,16 +96,14 @@ namespace NGNntpExtension
 				//and build a saveable state
 
 				Regex guidPattern = new Regex(@"(?<type>nntp|news)://(?<server>.*)/(?<newsgroup>.*)/(?<messageId>.*)"
-					,RegexOptions.Compiled);
+					,RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
 				Regex newsgroupPattern = new Regex(@"Newsgroups:\s?(?<newsgroups>.*)");
 
 				feedName = postInfo.FeedName;
 
 				Match m = guidPattern.Match(postInfo.PostLink);
-				// Groups.Count is always above zero, even on a failed match, so the else branch
-				// never runs.
-				if (m.Groups.Count > 0)
+				if (m.Success)
 				{
 					guid = m.Groups["messageId"].Value;
 					server = m.Groups["server"].Value;

@@ -48,5 +48,15 @@ namespace NGNntpExtension.Tests
 			Assert.Null(Run("http://www.example.com/a1", post));
 			Assert.False(post.Saved.ContainsKey("PostCustomData"));
 		}
+
+		[Theory]
+		[InlineData("NNTP://news.example.com/comp.lang.csharp/<a1@example.com>", "&lt;a1@example.com&gt;", "news.example.com")]
+		[InlineData("news://news.example.com", "", "")]
+		public void LinkGivesMessageIdAndServer(string link, string messageId, string server)
+		{
+			PostItem post = new PostItem();
+			Run(link, post);
+			Assert.Contains("<messageid>" + messageId + "</messageid><server>" + server + "</server>", (string)post.Saved["PostCustomData"]);
+		}
 	}
 }
