@@ -12,12 +12,13 @@ namespace NGNntpExtension.Example
 		{
 			XmlDocument feed = new XmlDocument();
 			feed.Load(args[0]);
+			string feedName = feed.SelectSingleNode("/rss/channel/title").InnerText;
 			INewsGatorExtension extension = new Extension();
 			extension.BeginRetrieve();
 			foreach (XmlNode item in feed.SelectNodes("/rss/channel/item"))
 			{
 				PostInfo postInfo = new PostInfo();
-				postInfo.FeedName = feed.SelectSingleNode("/rss/channel/title").InnerText;
+				postInfo.FeedName = feedName;
 				postInfo.PostLink = item["link"].InnerText;
 				XmlElement originalItem = feed.CreateElement("originalItem");
 				originalItem.AppendChild(item.CloneNode(true));
