@@ -107,9 +107,8 @@ namespace NGNntpExtension
 				{
 					guid = m.Groups["messageId"].Value;
 					server = m.Groups["server"].Value;
-					// Strips one trailing character unless the ID ends in '>'; an empty ID here
-					// throws.
-					if (guid.Substring(guid.Length-1) != ">")
+					// Strips one trailing character unless the ID is empty or ends in '>'.
+					if (guid.Length > 0 && guid.Substring(guid.Length-1) != ">")
 						guid = guid.Substring(0, guid.Length-1);
 				}
 				else

@@ -52,6 +52,7 @@ namespace NGNntpExtension.Tests
 		[Theory]
 		[InlineData("NNTP://news.example.com/comp.lang.csharp/<a1@example.com>", "&lt;a1@example.com&gt;", "news.example.com")]
 		[InlineData("news://news.example.com", "", "")]
+		[InlineData("news://news.example.com/comp.lang.csharp/", "", "news.example.com")]
 		public void LinkGivesMessageIdAndServer(string link, string messageId, string server)
 		{
 			PostItem post = new PostItem();
